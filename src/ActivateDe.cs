@@ -112,6 +112,7 @@ PlayerController PC;
                 Seleccion1[1].SetActive(true);   
                 Seleccion2[0].SetActive(false);
                 Seleccion2[1].SetActive(false);
+                Exitgame = false;
                 canExit = true;
             }
             // Space opens character select only after Up has set canExit.
@@ -162,6 +163,7 @@ PlayerController PC;
             if (Input.GetKeyDown(KeyCode.Escape) && characterControl == true)
             {
                 Controles.SetActive(false);
+                characterControl = false;
                 Personajes.SetActive(true);
                 mainMenus.SetActive(false);
                 characterSelected = true;
