@@ -17,13 +17,19 @@ public static class Program
     public static void Main(string[] args)
     {
         int player = args.Length == 2 && args[0] == "--player" ? int.Parse(args[1]) : 1;
-        Run(Console.In, Console.Out, player);
+        Start(Console.Out, player);
+        Feed(Console.In);
     }
 
-    public static void Run(TextReader input, TextWriter output, int player = 1)
+    public static void Start(TextWriter output, int player)
     {
         Engine.Out = output;
         Engine.Start("Main", () => MainScene.Build(player));
+    }
+
+    /// <summary>Runs the frames that the typed lines ask for, until they end or the game quits.</summary>
+    public static void Feed(TextReader input)
+    {
         string line;
         while (!Engine.Quitting && (line = input.ReadLine()) != null)
         {
