@@ -52,13 +52,17 @@ public class MainScene
         script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
     }
 
-    GameObject Camera(string name, bool shown, Vector3 position)
+    /// <summary>A camera; one that Camlook turns to face the player, where PlayerController does not turn it.</summary>
+    GameObject Camera(string name, bool shown, Vector3 position, bool looks = false)
     {
         GameObject cam = Make(name, shown);
         cam.transform.position = position;
-        Camlook look = cam.AddComponent<Camlook>();
-        look.Cam = cam.transform;
-        look.Player = Player.transform;
+        if (looks)
+        {
+            Camlook look = cam.AddComponent<Camlook>();
+            look.Cam = cam.transform;
+            look.Player = Player.transform;
+        }
         return cam;
     }
 
@@ -173,9 +177,9 @@ public class MainScene
         AD.HUDcharacters2 = Many("HUDcharacters2", 4, 1);
         AD.HUDcharacters3 = Many("HUDcharacters3", 4, 1);
         AD.HUDcharacters4 = Many("HUDcharacters4", 4, 1);
-        MenuCam = Camera("cam", true, new Vector3(0, 2, -10));
+        MenuCam = Camera("cam", true, new Vector3(0, 2, -10), true);
         AD.cam = MenuCam;
-        AD.P3Cam = Camera("P3Cam", false, PC.separa);
+        AD.P3Cam = Camera("P3Cam", false, new Vector3(0, 5, -10), true);
 
         Detect = Make("DetectPlayers");
         Detect.AddComponent<BoxCollider>();

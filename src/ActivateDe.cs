@@ -201,17 +201,17 @@ PlayerController PC;
         if(nPlayers < 2 && PC.superForm == false && selectedCharacter == 1 && PC.currentChaos == 6)
         {
             NAudio.Stop();
-            SuperForms[1].Stop();
+            SuperForms[1].Play();
         }
         if(nPlayers < 2 && PC.superForm == false && selectedCharacter == 2 && PC.currentChaos == 6)
         {
             NAudio.Stop();
-            SuperForms[2].Stop();
+            SuperForms[2].Play();
         }
         if(nPlayers < 2 && PC.superForm == false && selectedCharacter == 3 && PC.currentChaos == 6)
         {
             NAudio.Stop();
-            SuperForms[3].Stop();
+            SuperForms[3].Play();
         }
         // For 2 to 4 players the track is random. The int overload of Random.Range excludes its
         // max, so this gives 0, 1 or 2.

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using TMPro;
 
 namespace UnityEngine
 {
@@ -91,7 +92,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame of 0.02 s: Start, FixedUpdate, the physics step and its contacts,
-        /// Update, then the coroutines that are due.</summary>
+        /// Update, the coroutines that are due, then the labels' new texts.</summary>
         public static void Frame(IEnumerable<KeyCode> keys, IDictionary<string, float> axes)
         {
             Input.Next(keys, axes);
@@ -125,6 +126,11 @@ namespace UnityEngine
                     routines.Remove(r);
                     Resume(r);
                 }
+            }
+            foreach (TextMeshProUGUI label in objects.SelectMany(o => o.components.OfType<TextMeshProUGUI>()).Where(l => l.text != l.shown))
+            {
+                label.shown = label.text;
+                Print(label.gameObject.name + " reads " + label.text);
             }
             if (pendingScene != null)
             {

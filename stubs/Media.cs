@@ -90,21 +90,10 @@ namespace UnityEngine.Video
 
 namespace TMPro
 {
+    /// <summary>A label: the screen shows its text as it stands at the end of each frame.</summary>
     public class TextMeshProUGUI : Component
     {
-        string shown;
-
-        public string text
-        {
-            get { return shown; }
-            set
-            {
-                if (shown != value)
-                {
-                    shown = value;
-                    Engine.Print(gameObject.name + " reads " + value);
-                }
-            }
-        }
+        internal string shown;
+        public string text;
     }
 }

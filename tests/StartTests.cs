@@ -109,8 +109,8 @@ public class StartTests
     [Fact]
     public void CameraFacesThePlayer()
     {
-        Game.Start(Game.ToMatch + "Vertical=1 Horizontal=1 *20");
-        Transform cam = Game.PC.CamP1.transform;
+        Game.Start("*20");
+        Transform cam = Game.Scene.MenuCam.transform;
         Vector3 toPlayer = (Game.Scene.Player.transform.position - cam.position).normalized;
         Assert.Equal(0, (cam.forward - toPlayer).magnitude, 3);
     }
