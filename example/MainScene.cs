@@ -66,7 +66,10 @@ public class MainScene
         return cam;
     }
 
-    GameObject Zone<T>(string name, bool shown, float turn, int LimitMAX) where T : MonoBehaviour, new()
+    /// <summary>A zone manager's object, turned to run along its forward, with six blank tile prefabs
+    /// (0 the end tile, 1 the first, 5 the clear-out). The three managers are separate classes with
+    /// the same inspector fields; zone 1's has no startTile or firstTile.</summary>
+    GameObject Zone<T>(string name, bool shown, float turn) where T : MonoBehaviour, new()
     {
         GameObject zone = Make(name, shown);
         zone.transform.rotation = Quaternion.Euler(0, turn, 0);
@@ -78,7 +81,7 @@ public class MainScene
             tile.AddComponent<BoxCollider>();
         }
         foreach (var (field, value) in new (string, object)[] { ("tilePrefabs", tiles), ("tileLength", 30f), ("tiempo", 0.5f),
-            ("LimitMAX", LimitMAX), ("Me", zone), ("startTile", 2), ("firstTile", 1) })
+            ("LimitMAX", 5), ("Me", zone), ("startTile", 2), ("firstTile", 1) })
         {
             typeof(T).GetField(field)?.SetValue(manager, value);
         }
@@ -138,9 +141,9 @@ public class MainScene
         PC.CamP2 = Camera("CamP2", false, PC.separa);
         PC.CamP3 = Camera("CamP3", false, PC.separa);
 
-        Zone3 = Zone<GameManager3>("GameManager3", false, 0, 5);
-        Zone2 = Zone<GameManager2>("GameManager2", false, 90, 5);
-        Zone1 = Zone<GameManager>("GameManager", true, 0, 5);
+        Zone3 = Zone<GameManager3>("GameManager3", false, 0);
+        Zone2 = Zone<GameManager2>("GameManager2", false, 90);
+        Zone1 = Zone<GameManager>("GameManager", true, 0);
         Zone1.GetComponent<GameManager>().GM2 = Zone2;
         Zone2.GetComponent<GameManager2>().GM3 = Zone3;
         Zone3.GetComponent<GameManager3>().GM1 = Zone1;
