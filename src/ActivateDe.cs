@@ -389,7 +389,7 @@ PlayerController PC;
         selectedCharacter3--;
         if (selectedCharacter3 < 0)
         {
-            selectedCharacter3 += characters.Length;
+            selectedCharacter3 += characters3.Length;
         }
         characters3[selectedCharacter3].SetActive(true);
 
@@ -397,7 +397,7 @@ PlayerController PC;
         HUDselectedCharacter3--;
         if (HUDselectedCharacter3 < 0)
         {
-            HUDselectedCharacter3 += HUDcharacters.Length;
+            HUDselectedCharacter3 += HUDcharacters3.Length;
         }
         HUDcharacters3[HUDselectedCharacter3].SetActive(true);
     }
@@ -406,7 +406,7 @@ PlayerController PC;
         Jugadores4.SetActive(true);
         characters4[0].SetActive(false);
         characters4[selectedCharacter4].SetActive(false);
-        selectedCharacter4 = (selectedCharacter4 + 1) % characters.Length;
+        selectedCharacter4 = (selectedCharacter4 + 1) % characters4.Length;
         characters4[selectedCharacter4].SetActive(true);
 
         HUDcharacters4[HUDselectedCharacter4].SetActive(false);
@@ -421,7 +421,7 @@ PlayerController PC;
         selectedCharacter4--;
         if (selectedCharacter4 < 0)
         {
-            selectedCharacter4 += characters.Length;
+            selectedCharacter4 += characters4.Length;
         }
         characters4[selectedCharacter4].SetActive(true);
 

@@ -495,10 +495,10 @@ public class PlayerController : MonoBehaviour
             baseAn.SetBool("Dolido", false);
 
             baseAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            baseAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            baseAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             superAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            superAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            superAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             // A held key jumps only once per landing, because Jump clears IsOnGround until the
             // next Ground collision. A press while airborne after a jump starts the dash instead.
@@ -559,10 +559,10 @@ public class PlayerController : MonoBehaviour
             baseAn.SetBool("Dolido", false);
 
             baseAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            baseAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            baseAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             superAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            superAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            superAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             if (Input.GetKey(KeyCode.Keypad1) && IsOnGround == true && AD.GameActive == true && Player2 == true)
             {
@@ -610,10 +610,10 @@ public class PlayerController : MonoBehaviour
             baseAn.SetBool("Dolido", false);
 
             baseAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            baseAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            baseAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             superAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            superAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            superAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             if (Input.GetKey(KeyCode.N) && IsOnGround == true && AD.GameActive == true)
             {
@@ -661,10 +661,10 @@ public class PlayerController : MonoBehaviour
             baseAn.SetBool("Dolido", false);
 
             baseAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            baseAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            baseAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             superAn.SetFloat("Velocidad", Mathf.Abs(hinput));
-            superAn.SetFloat("Velocidad", Mathf.Abs(vinput));
+            superAn.SetFloat("Velocidad", Mathf.Max(Mathf.Abs(hinput), Mathf.Abs(vinput)));
 
             if (Input.GetKey(KeyCode.Period) && IsOnGround == true && AD.GameActive == true)
             {
