@@ -90,10 +90,10 @@ public class GameManager : MonoBehaviour
         tiempo /= 1.1f;
         Me.SetActive(false);
     }
-    public void SpawnTile(int titleIndex)
+    public void SpawnTile(int tileIndex)
     {
        // Places tiles relative to the world origin, not this object's position.
-       GameObject go =  Instantiate(tilePrefabs[titleIndex], transform.forward * zSpawn, transform.rotation);
+       GameObject go =  Instantiate(tilePrefabs[tileIndex], transform.forward * zSpawn, transform.rotation);
         activeTiles.Add(go);
         zSpawn += tileLength;
     }

@@ -58,9 +58,9 @@ public class GameManager3 : MonoBehaviour
             StartCoroutine(DestroyAllTiles());
         }
     }
-    public void SpawnTile(int titleIndex)
+    public void SpawnTile(int tileIndex)
     {
-        GameObject go = Instantiate(tilePrefabs[titleIndex], transform.forward * zSpawn, transform.rotation);
+        GameObject go = Instantiate(tilePrefabs[tileIndex], transform.forward * zSpawn, transform.rotation);
         activeTiles.Add(go);
         zSpawn += tileLength;
     }
